@@ -5,18 +5,6 @@ using System.Collections.Generic;
 
 public partial class mainscenecode1 : MonoBehaviour {
 
-	public GUISkin testGUIskin;
-	public Texture emailTexture;
-	public Texture pwdTexture;
-	int tmpTogg;
-
-	myLogin xlogin = new myLogin();
-	pubvar xxx = new pubvar();
-
-	GUIStyle guiStyle;
-	GUIStyle guiStyle2;
-	GUIStyle guiStyle3;
-
 	void OnApplicationQuit()
 	{
 		if (pubvar.LoginSuccessFlag == 1)
@@ -35,6 +23,37 @@ public partial class mainscenecode1 : MonoBehaviour {
 	{
 		if (hasFocus == true) {
 			HandlePause();
+		}
+	}
+
+	void Start ()
+	{
+		pubvar.myScreenW = Screen.width;
+		xxx.AdjScale ();
+		HandleAuthCode ();
+		pubvar.stringOfEmail = PlayerPrefs.GetString("PlayerEmail");
+		tmpTogg = PlayerPrefs.GetInt("SavePwd");
+		if (tmpTogg == 1) pubvar.stringOfPwd = PlayerPrefs.GetString("stringOfPwd");
+		pubvar.myk = PlayerPrefs.GetInt("numWdLearn");
+		pubvar.ListenSecond = PlayerPrefs.GetInt("ListenSecond");
+		LoadWordList ();
+	}
+
+	// 单词表: wid, rank, English, Chinese, voice file, avoid items; one word a line, from mydic[1]
+	void LoadWordList ()
+	{
+		TextAsset wordList = (TextAsset)Resources.Load ("wordlist");
+		pubvar.myint = 1;
+		foreach (string line in wordList.text.Split (new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] cols = line.Split ('\t');
+			pubvar.mydic.wid[pubvar.myint] = int.Parse (cols[0]);
+			pubvar.mydic.rankx[pubvar.myint] = int.Parse (cols[1]);
+			pubvar.mydic.engword[pubvar.myint] = cols[2];
+			pubvar.mydic.chnword[pubvar.myint] = cols[3];
+			pubvar.mydic.fn[pubvar.myint] = cols[4];
+			pubvar.mydic.avoiditems[pubvar.myint] = cols.Length > 5 ? cols[5] : "";
+			pubvar.myint++;
 		}
 	}
 

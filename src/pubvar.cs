@@ -30,6 +30,9 @@ public class pubvar : MonoBehaviour {
 	public static bool WantToLogut;
 	public static bool MyMsgBox;
     public static int myk;
+	public static int initfontSize = 32;
+	public static int initTitleFontSize = 36;
+	public static int initTargetFontSize = 48;
 
 	public static string[] testTitles = new string[] { "", "测验1:看中文,输入英文", 
 		"测验2:看英文,选中文",  "测验3:听英文发音,选中文", 
