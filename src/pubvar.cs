@@ -707,7 +707,7 @@ public class pubvar : MonoBehaviour {
 								break;
 							}
 						}
-						if(ii<ll1){myOut3 +=  str2.Substring(ii+1,ll1-ii-1)  + "</color>"  ;}
+						if(ii<ll1){myOut3 +=  str2.Substring(ii+1,ll2-ii-1)  + "</color>"  ;}
 						else{myOut3 +=  "<color=red>" + str2.Substring(ii,ll2-ii) +  "</color>";}
 					}
 				}

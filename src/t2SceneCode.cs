@@ -234,9 +234,7 @@ public class t2SceneCode : MonoBehaviour {
 			pubvar.oxs[1,tt]++; 
 			pubvar.mypick.rightwrong[xitem1]=false;
 		}
-		// The chosen meaning's length is passed, not the target word's, so the value depends on
-		// which option was picked.
-		numDays=yyy.CalDays(y1.Length,pubvar.xitem,testnum);
+		numDays=yyy.CalDays(pubvar.mydic.engword[pubvar.myoptions[0]].Length,pubvar.xitem,testnum);
 
 		// Stores the option number 1..4 as text, not the meaning itself.
 		pubvar.mypick.youranswer[xitem1] = x1.ToString();

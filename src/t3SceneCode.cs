@@ -203,9 +203,8 @@ public class t3SceneCode : MonoBehaviour {
 			pubvar.oxs[1,tt]+=1;
 			pubvar.mypick.rightwrong[xitemx]=false;
 		}
-		// Called before GenItems, so it uses the current item number and the length of the chosen
-		// text.
-		numDays = yyy.CalDays(y1.Length,pubvar.xitem,testnum);
+		// Called before GenItems, so it uses the current item number and the target word's length.
+		numDays = yyy.CalDays(pubvar.mydic.engword[pubvar.myoptions[0]].Length,pubvar.xitem,testnum);
 		pubvar.mypick.youranswer[xitemx]=x1.ToString();
 		//GenItems		
 		if(xxx.GenItems())

@@ -297,7 +297,7 @@ public class t5SceneCode : MonoBehaviour {
 		
 		//calculate the days before the word being tested
 		
-		numDays = yyy.CalDays(y1.Length, pubvar.xitem,  testnum);
+		numDays = yyy.CalDays(pubvar.mydic.engword[pubvar.myoptions[0]].Length, pubvar.xitem,  testnum);
 		
 		pubvar.mypick.youranswer[i] = x1.ToString();
 		

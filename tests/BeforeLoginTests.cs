@@ -1,5 +1,5 @@
 // Jobs 1 to 5 of shared/JOBS.md: what runs before the login.
-using System.IO;
+using System.Linq;
 using Xunit;
 
 public class BeforeLoginTests
@@ -22,7 +22,6 @@ public class BeforeLoginTests
 			pubvar.mydic.engword[1], pubvar.mydic.chnword[1], pubvar.mydic.fn[1] });
 		Assert.Equal("vocabulary", pubvar.mydic.engword[30]);
 		Assert.Equal("large", pubvar.mydic.avoiditems[5]);
-		Assert.Equal(new[] { "z", "z", "z", "z" }, pubvar.authCode);
 	}
 
 	[Fact]
@@ -95,6 +94,7 @@ public class BeforeLoginTests
 		g.Run("type 7 pw1");
 		g.Run("click 12");
 		Assert.True(g.Shows(pubvar.StrTable[81]));
+		Assert.Equal("0000zz" + new string('0', 24), (string)VocabServer.registrations.Last()["swIDcode"]);
 		g.Run("click 12");
 		Assert.True(g.Shows(pubvar.StrTable[82]));
 		g.Run("type 6 other" + permit + "@school.cn");

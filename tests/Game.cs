@@ -93,11 +93,46 @@ public class Game
 		return Run("click 12");
 	}
 
+	// From LearnMain: new words, the tests' selection with these ticked, OK.
+	public string Tests(params int[] ticked)
+	{
+		Click("button " + pubvar.StrTable[122]);
+		Click("button " + pubvar.StrTable[121]);
+		for (int t = 1; t <= 6; t++)
+		{
+			if (pubvar.toggleTxt[t] != ticked.Contains(t)) Run("click " + t);
+		}
+		return Click("button OK");
+	}
+
+	// Answers the shown item of a test scene, rightly or not: test 1 types the word, the others
+	// press the option's button.
+	public string Answer(bool right)
+	{
+		if (screen.StartsWith("== t1Scene"))
+		{
+			Type("field", right ? pubvar.mydic.engword[pubvar.myoptions[0]] : "wrong");
+			return Click("button " + pubvar.StrTable[36]);
+		}
+		int option = right ? pubvar.myoptions[5] : pubvar.myoptions[5] % 4 + 1;
+		string label = screen.Split('\n').First(l => l.EndsWith(" label " + option));
+		bool voices = screen.StartsWith("== t5Scene") || screen.StartsWith("== t6Scene");
+		return Run("click " + (int.Parse(label.Split(' ')[0]) + (voices ? 2 : 1)));
+	}
+
+	// A word's record in a progress file: numO, DontWant (0 or 1), numDays.
+	public int[] Saved(string file, int word)
+	{
+		byte[] bytes = File.ReadAllBytes(Path.Combine(folder, file));
+		return new[] { BitConverter.ToInt32(bytes, word * 13 + 4), bytes[word * 13 + 8], BitConverter.ToInt32(bytes, word * 13 + 9) };
+	}
+
 	// The state an accepted login leaves (shared/JOBS.md), which the licence stand-in never grants,
 	// then LearnMain, as LoginToDB goes on from there.
-	public string LoggedIn(string permit, string selfGen = "0")
+	public string LoggedIn(string permit, string selfGen = "0", int daysLater = 0)
 	{
-		pubvar.myServerDate = DateTime.Now.ToString("yyyyMMdd");
+		pubvar.myServerDate = DateTime.Now.AddDays(daysLater).ToString("yyyyMMdd");
+		pubvar.stringOfEmail = permit + "@school.cn";
 		pubvar.myPermit_ID = permit;
 		pubvar.myUserName = "tester";
 		pubvar.selfGen = selfGen;

@@ -138,7 +138,7 @@ public class Player
 		StringBuilder screen = new StringBuilder("== " + Engine.loadedLevel + " ==");
 		Camera camera = Camera.main;
 		Vector3 p = camera == null ? new Vector3() : camera.transform.position;
-		if (p.x != 0 || p.y != 0 || p.z != 0) screen.Append(string.Format(CultureInfo.InvariantCulture, " camera {0},{1},{2}", p.x, p.y, p.z));
+		if (p.x != 0 || p.y != 0 || p.z != 0) screen.Append(string.Format(CultureInfo.InvariantCulture, " camera {0:0.###},{1:0.###},{2:0.###}", p.x, p.y, p.z));
 		screen.AppendLine();
 		foreach (string line in GUI.drawn.Concat(Engine.log)) screen.AppendLine(line);
 		Errors.AddRange(Engine.log.Where(line => line.StartsWith("error")));

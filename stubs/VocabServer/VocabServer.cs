@@ -12,10 +12,10 @@ using Microsoft.Extensions.Logging;
 
 public static class VocabServer
 {
-	static readonly List<IFormCollection> registrations = new List<IFormCollection>();
-	static readonly Dictionary<string, string> online = new Dictionary<string, string>();
-	static readonly List<IFormCollection> amountReports = new List<IFormCollection>();
-	static readonly List<IFormCollection> scores = new List<IFormCollection>();
+	public static readonly List<IFormCollection> registrations = new List<IFormCollection>();
+	public static readonly Dictionary<string, string> online = new Dictionary<string, string>();
+	public static readonly List<IFormCollection> amountReports = new List<IFormCollection>();
+	public static readonly List<IFormCollection> scores = new List<IFormCollection>();
 
 	static bool Registered(string field, string value)
 	{
