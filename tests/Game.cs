@@ -11,13 +11,15 @@ using Xunit;
 
 public class Game
 {
+	static readonly string root = Path.Combine(Path.GetTempPath(), "vocab-tests");
 	static readonly WebApplication server = StartServer();
 	public readonly Player player;
-	public readonly string folder = Path.Combine(Path.GetTempPath(), "vocab-" + Guid.NewGuid().ToString("N"));
+	public readonly string folder = Path.Combine(root, Guid.NewGuid().ToString("N"));
 	public string screen;
 
 	static WebApplication StartServer()
 	{
+		if (Directory.Exists(root)) Directory.Delete(root, true);
 		WebApplication app = VocabServer.Start(0);
 		Environment.SetEnvironmentVariable("http_proxy", app.Urls.First());
 		return app;
