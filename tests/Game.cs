@@ -12,7 +12,7 @@ using Xunit;
 public class Game
 {
 	static readonly string root = Path.Combine(Path.GetTempPath(), "vocab-tests");
-	static readonly WebApplication server = StartServer();
+	static readonly WebApplication server = StartServer();    // started with the first game
 	public readonly Player player;
 	public readonly string folder = Path.Combine(root, Guid.NewGuid().ToString("N"));
 	public string screen;
@@ -41,7 +41,6 @@ public class Game
 	// A fresh start: pubvar's statics as at load, a new data folder unless one is given.
 	public Game(string dataFolder = null)
 	{
-		if (server == null) throw new InvalidOperationException();
 		if (dataFolder != null) folder = dataFolder;
 		for (int i = 0; i < shared.Length; i++) shared[i].SetValue(null, Copy(atLoad[i]));
 		player = new Player(folder);

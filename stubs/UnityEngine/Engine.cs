@@ -131,7 +131,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj)
 		{
 			if (obj is Component) Engine.toDestroy.Add((Component)obj);
-			if (obj is GameObject) { ((GameObject)obj).destroyed = true; Engine.scene.Remove((GameObject)obj); }
 		}
 	}
 
