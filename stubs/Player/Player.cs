@@ -122,7 +122,7 @@ public class Player
 	{
 		if (Engine.ended) return;
 		lastFrameWaited = WWW.AnyPending;
-		if (lastFrameWaited) Thread.Sleep(2);
+		if (WWW.BeginFrame()) Thread.Sleep(2);
 		Engine.Frame();
 	}
 

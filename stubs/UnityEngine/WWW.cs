@@ -35,9 +35,20 @@ namespace UnityEngine
 			lock (requests) requests.Add(this);
 		}
 
+		// Requests made since the last frame began, or still pending.
 		internal static bool AnyPending
 		{
-			get { lock (requests) { requests.RemoveAll(r => r.isDone); return requests.Any(); } }
+			get { lock (requests) return requests.Count > 0; }
+		}
+
+		// At a frame's start: lets the finished requests go; whether one is still pending.
+		internal static bool BeginFrame()
+		{
+			lock (requests)
+			{
+				requests.RemoveAll(r => r.isDone);
+				return requests.Count > 0;
+			}
 		}
 
 		static async Task<string[]> Post(string url, WWWForm form)
