@@ -94,7 +94,8 @@ public class Player
 				Frame();
 				break;
 			case "wait":
-				for (float t = 0; t < float.Parse(w[1], CultureInfo.InvariantCulture) && !Engine.ended; t += Engine.FrameTime) Frame();
+				float seconds = float.Parse(w[1], CultureInfo.InvariantCulture);
+				for (float t = 0; t < seconds && !Engine.ended; t += Engine.FrameTime) Frame();
 				break;
 			case "pause":
 				Engine.SendAll("OnApplicationPause", true);
