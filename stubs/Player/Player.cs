@@ -106,10 +106,10 @@ public class Player
 				break;
 			case "touch":
 				string[] n = command.Trim().Split(' ').Skip(1).ToArray();
+				Func<int, float> at = k => float.Parse(n[k], CultureInfo.InvariantCulture);
 				Input.current = Enumerable.Range(0, n.Length / 5).Select(i => new UnityEngine.Touch(
 					(TouchPhase)Enum.Parse(typeof(TouchPhase), n[5 * i]),
-					new Vector2(float.Parse(n[5 * i + 1], CultureInfo.InvariantCulture), float.Parse(n[5 * i + 2], CultureInfo.InvariantCulture)),
-					new Vector2(float.Parse(n[5 * i + 3], CultureInfo.InvariantCulture), float.Parse(n[5 * i + 4], CultureInfo.InvariantCulture)))).ToArray();
+					new Vector2(at(5 * i + 1), at(5 * i + 2)), new Vector2(at(5 * i + 3), at(5 * i + 4)))).ToArray();
 				Frame();
 				break;
 			default:
