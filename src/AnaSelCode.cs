@@ -27,6 +27,7 @@ public class AnaSelCode : MonoBehaviour {
 		if (pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	//PAUSE ? YES OR NO ?

@@ -28,6 +28,7 @@ public class BackupScene : MonoBehaviour {
 		if (pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	//PAUSE ? YES OR NO ?

@@ -33,6 +33,7 @@ public class CopyrightScene : MonoBehaviour {
 		if (pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	//PAUSE ? YES OR NO ?

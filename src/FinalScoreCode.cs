@@ -32,6 +32,7 @@ public class FinalScoreCode : MonoBehaviour {
 		
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}	
 	//PAUSE ? YES OR NO ?
@@ -97,11 +98,11 @@ public class FinalScoreCode : MonoBehaviour {
 		pubvar.numWdNeedReview=xxx.pickOldWords(true);  //true:算待review的單字
 		// NewOrOld picks which field holds the learned amount: Bamt for new words, ReviewAmt for
 		// review.
-		if (pubvar.NewOrOld){   //新單字
+		if (pubvar.NewOrOld){   //舊單字
 			pubvar.numWdReviewed=pubvar.numWdLearn;
 			savenumWdLearn=0;			
 		}
-		else{                    //舊單字
+		else{                    //新單字
 			savenumWdLearn=pubvar.numWdLearn;
 			pubvar.numWdReviewed = 0;
 		}
@@ -177,7 +178,7 @@ public class FinalScoreCode : MonoBehaviour {
 		string tmp =www.text;  //-1:自己無記錄　-4:用別人的id 国--2:驗證碼錯誤都是接近成功
 		myMsg2=pubvar.StrTable[67];   //更新資料到雲端:
 		if (www.error != null) { myMsg2+=pubvar.StrTable[88];}  //PHP連線錯誤，請檢查版本、網路，資料到雲端失敗
-		if (tmp[0] == '-') {myMsg2+=pubvar.StrTable[68]; }  //自己無記錄
+		else if (tmp == "" || tmp[0] == '-') {myMsg2+=pubvar.StrTable[68]; }  //自己無記錄
 		else {myMsg2+=pubvar.StrTable[69];}       //成功
 	}
 	

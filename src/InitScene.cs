@@ -30,6 +30,7 @@ public class InitScene : MonoBehaviour {
 		if (pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	//PAUSE ? YES OR NO ?

@@ -59,6 +59,7 @@ public class LearnListen : MonoBehaviour
 		if(pubvar.LoginSuccessFlag	== 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	
@@ -220,14 +221,13 @@ public class LearnListen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each call adds another AudioSource component, so the isPlaying check always sees the new,
-	/// idle source.
+	/// The one AudioSource is reused, so a word that is still playing is not started again.
 	/// </summary>
 	void	playAword()
 	{
 		soundFile		= pubvar.mydic.fn[pubvar.myoptions[0]];
 		AudioSource audioSrc = GetComponent<AudioSource>();
-		audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
+		if (audioSrc == null) audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
 		audioSrc.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		if (!audioSrc.isPlaying)
 		{

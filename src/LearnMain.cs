@@ -78,6 +78,7 @@ public class LearnMain : MonoBehaviour
 		if(pubvar.LoginSuccessFlag	== 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 

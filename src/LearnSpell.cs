@@ -49,6 +49,7 @@ public class LearnSpell : MonoBehaviour
 		if(pubvar.LoginSuccessFlag	== 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	
@@ -116,7 +117,7 @@ public class LearnSpell : MonoBehaviour
 		{
 			soundFile		= pubvar.mydic.fn[pubvar.myoptions[0]];
 			AudioSource audioSrc = GetComponent<AudioSource>();
-			audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
+			if (audioSrc == null) audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
 			audioSrc.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			audioSrc.Play();
 		}
@@ -147,7 +148,7 @@ public class LearnSpell : MonoBehaviour
 		{
 			soundFile		= pubvar.mydic.fn[pubvar.myoptions[0]];
 			AudioSource audioSrc = GetComponent<AudioSource>();
-			audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
+			if (audioSrc == null) audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
 			audioSrc.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			if (!audioSrc.isPlaying)
 			{
@@ -235,7 +236,7 @@ public class LearnSpell : MonoBehaviour
 	{
 		soundFile		= pubvar.mydic.fn[pubvar.myoptions[0]];
 		AudioSource audioSrc = GetComponent<AudioSource>();
-		audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
+		if (audioSrc == null) audioSrc = (AudioSource)gameObject.AddComponent("AudioSource");
 		audioSrc.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		if (!audioSrc.isPlaying)
 		{

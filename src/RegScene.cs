@@ -191,9 +191,9 @@ public class RegScene : MonoBehaviour {
 		}
 		else {
 			string tmp = www.text;
-			// A reply that starts with '-' is treated as "user already exists". Any other reply
-			// counts as success.
-			if (tmp[0] =='-') {
+			// A reply that is empty or starts with '-' is a failure ("user already exists"). Any other
+			// reply counts as success.
+			if (tmp == "" || tmp[0] =='-') {
 
 				pubvar.myMsg = pubvar.StrTable[82];  // "this user already existed!"
 			}

@@ -72,7 +72,7 @@ public class Touch : MonoBehaviour
 
            if (Input.touchCount > 1)
            {
-               Vector2 xa=new Vector2();
+               Vector2 xa=Input.touches[0].position;   // also when the first finger rests (no Moved phase)
                Vector2 xb=new Vector2();
                Vector2 xap=new Vector2();
                Vector2 xbp=new Vector2();

@@ -55,6 +55,7 @@ public class anaT1Code : MonoBehaviour {
 	void  OnApplicationQuit () {
 		if (pubvar.LoginSuccessFlag == 1) { // for QA
 			Application.CancelQuit (); // cancel auto quit
+			HandlePause ();
 		}
 		// after this, will run in pause and later quit
 	}
@@ -114,10 +115,9 @@ public class anaT1Code : MonoBehaviour {
 		// mp3
 		if (GUI.Button(new Rect (pubvar.myScreenW/2+5,630, (pubvar.myScreenW/2-5), 120), btnTexture, guiStyle2)) {
 			soundFile = pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]]; 
-			// Each press adds another AudioSource to this object. The component returned by
-			// GetComponent is replaced, not reused.
+			// The object's AudioSource is reused; one is added on the first press.
 			AudioSource audio = GetComponent<AudioSource>();
-			audio = gameObject.AddComponent<AudioSource>();
+			if (audio == null) audio = gameObject.AddComponent<AudioSource>();
 			// The clip is loaded from Resources/voices using the file name stored for the current
 			// word.
 			audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);

@@ -55,6 +55,7 @@ public class anaT2Code : MonoBehaviour {
 	void  OnApplicationQuit () {
 		if (pubvar.LoginSuccessFlag == 1) { // for QA
 			Application.CancelQuit (); // cancel auto quit
+			HandlePause ();
 		}
 		// after this, will run in pause and later quit
 	}
@@ -113,11 +114,11 @@ public class anaT2Code : MonoBehaviour {
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		if (GUI.Button(new Rect (pubvar.myScreenW/2+5,675, (pubvar.myScreenW/2-5), 75), btnTexture, guiStyle2)) {
-			// Every press adds a new AudioSource and plays the current word's recording from
-			// Resources/voices.
+			// Plays the current word's recording from Resources/voices on the object's one
+			// AudioSource.
 			soundFile = pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]]; 
 			AudioSource audio = GetComponent<AudioSource>();
-			audio = gameObject.AddComponent<AudioSource>();
+			if (audio == null) audio = gameObject.AddComponent<AudioSource>();
 			audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			audio.Play();
 		}

@@ -55,6 +55,7 @@ public class anaT3Code : MonoBehaviour {
 		if(pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	

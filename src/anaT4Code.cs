@@ -51,6 +51,7 @@ public class anaT4Code : MonoBehaviour {
 		if(pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	

@@ -47,6 +47,7 @@ public class anaT5Code : MonoBehaviour {
 		if(pubvar.LoginSuccessFlag == 1)
 		{
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	

@@ -39,6 +39,7 @@ public class anaT6Code : MonoBehaviour
        if (pubvar.LoginSuccessFlag == 1) {
            // While a user is signed in, quitting is cancelled.
            Application.CancelQuit();
+           HandlePause();
        }
     }
 

@@ -582,7 +582,7 @@ public class pubvar : MonoBehaviour {
 		GUI.Label( new Rect( 5, 10, 580, 550 ),myMsg, guiStyle);    // x:, y:, width: , height:
 	}
 
-	public void myLogout()
+	public IEnumerator myLogout()
 	{
 		if(LoginSuccessFlag==1){
 			WantToLogut=true;
@@ -593,7 +593,7 @@ public class pubvar : MonoBehaviour {
 
 			if(numOnLine >0)  numOnLine--;
 
-			StartCoroutine(LoginOnline(numOnLine.ToString()));
+			yield return StartCoroutine(LoginOnline(numOnLine.ToString()));
 
             if(!WantToLogut){myMsg=StrTable[138];}
 		}

@@ -35,12 +35,12 @@ public class selecttest : MonoBehaviour {
 		determineOpts(); 		
 	}
 	/// <summary>
-	/// Quitting is cancelled while logged in so the save and upload started on pause can run.
+	/// Quitting is cancelled while logged in, and the pause handler saves and uploads instead.
 	/// </summary>
 	void OnApplicationQuit()
 	{
 		if (pubvar.LoginSuccessFlag == 1)
-			Application.CancelQuit();
+			{ Application.CancelQuit(); HandlePause(); }
 	}	
 	void OnApplicationPause(bool pauseStatus) {
 		if (pauseStatus)

@@ -41,7 +41,7 @@ public class t1SceneCode : MonoBehaviour {
 	void OnApplicationQuit()
 	{
 		if (pubvar.LoginSuccessFlag == 1)
-			Application.CancelQuit();
+			{ Application.CancelQuit(); HandlePause(); }
 	}
 	void OnApplicationPause(bool pauseStatus) {
 		if (pauseStatus)
@@ -72,13 +72,12 @@ public class t1SceneCode : MonoBehaviour {
 		GUI.Label(new Rect(0,0,pubvar.myScreenW,40),pubvar.testTitles[1],guiStyle);
 
 		guiStyle.fontSize = pubvar.initfontSize;
-		// Each press adds a new AudioSource to this object, so sources pile up for as long as the
-		// scene lives.
+		// The object's one AudioSource plays the word; it is added on first use.
 		if (GUI.Button (new Rect (pubvar.myScreenW/2+5, 640,pubvar.myScreenW/2-5,120), btnTexture))
 		{
 					soundFile = pubvar.mydic.fn[pubvar.myoptions[0]];
 					AudioSource sound1 = GetComponent<AudioSource>();
-					sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
+					if (sound1 == null) sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
 					sound1.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 					sound1.Play();
 		}
@@ -103,13 +102,12 @@ public class t1SceneCode : MonoBehaviour {
 		guiStyle2.fontSize = 60;
 		guiStyle2.alignment = TextAnchor.MiddleLeft;
 		Event e = Event.current;
-		// F10 replays the pronunciation from the keyboard; the isPlaying check is on a freshly
-		// added source, so it does not stop overlapping playback.
+		// F10 replays the pronunciation from the keyboard, unless it is still playing.
 		if (e.type==EventType.keyDown && e.keyCode==KeyCode.F10)
 		{
 					soundFile = pubvar.mydic.fn[pubvar.myoptions[0]];
 					AudioSource sound1 = GetComponent<AudioSource>();
-					sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
+					if (sound1 == null) sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
 					sound1.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 					if (!sound1.isPlaying) 
 					{

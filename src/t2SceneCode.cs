@@ -41,7 +41,7 @@ public class t2SceneCode : MonoBehaviour {
 	void OnApplicationQuit()
 	{
 		if (pubvar.LoginSuccessFlag == 1)
-			Application.CancelQuit();
+			{ Application.CancelQuit(); HandlePause(); }
 	}
 	void OnApplicationPause(bool pauseStatus) {
 		if (pauseStatus)
@@ -78,13 +78,13 @@ public class t2SceneCode : MonoBehaviour {
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = pubvar.initfontSize;
 		guiStyle2.alignment =TextAnchor.MiddleCenter;
-		// Adds another AudioSource on every press; the clip comes from Resources/voices using the
-		// word's fn entry.
+		// Plays on the object's AudioSource, added on first use; the clip comes from
+		// Resources/voices using the word's fn entry.
 		if (GUI.Button (new Rect (pubvar.myScreenW/2+5, 660,pubvar.myScreenW/2-5,85), btnTexture, guiStyle2))
 		{
 					soundFile = pubvar.mydic.fn[pubvar.myoptions[0]];
 					AudioSource sound1 = GetComponent<AudioSource>();
-					sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
+					if (sound1 == null) sound1 = (AudioSource) gameObject.AddComponent("AudioSource");
 					sound1.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 					sound1.Play();
 		}

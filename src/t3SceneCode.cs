@@ -54,8 +54,9 @@ public class t3SceneCode : MonoBehaviour {
 	{		
 		if(pubvar.LoginSuccessFlag == 1)
 		{
-			// While logged in, the quit is cancelled so that pausing can save progress instead.
+			// While logged in, the quit is cancelled and the pause handler saves progress instead.
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	void OnApplicationPause(bool pauseStatus) {    
@@ -86,12 +87,11 @@ public class t3SceneCode : MonoBehaviour {
 		guiStyle.fontSize = 32;
 		GUI.Label(new Rect (0, 0, pubvar.myScreenW, 60), pubvar.testTitles[3], guiStyle);
 		guiStyle.fontSize = 32;
-		// Replays the target word's voice clip. Each press adds another AudioSource to this
-		// object.
+		// Replays the target word's voice clip on the object's AudioSource.
 		if (GUI.Button (new Rect((pubvar.myScreenW/2+5), 660, (pubvar.myScreenW/2)-5, 85), btnTexture)) {
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[0]];
 			AudioSource audio = GetComponent<AudioSource>();
-			audio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (audio == null) audio=(AudioSource)gameObject.AddComponent("AudioSource");
 			audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			audio.Play();
 		}
@@ -186,7 +186,7 @@ public class t3SceneCode : MonoBehaviour {
 		
 		soundFile=pubvar.mydic.fn[pubvar.myoptions[0]];
 		AudioSource audio = GetComponent<AudioSource>();
-		audio=(AudioSource)gameObject.AddComponent("AudioSource");
+		if (audio == null) audio=(AudioSource)gameObject.AddComponent("AudioSource");
 		audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		audio.Play();
 	}

@@ -66,6 +66,7 @@ public class t4SceneCode : MonoBehaviour {
 	void OnApplicationQuit() {
 		if(pubvar.LoginSuccessFlag == 1){
 			Application.CancelQuit();
+			HandlePause();
 		}
 	}
 	void OnApplicationPause(bool pauseStatus) {    
@@ -98,7 +99,7 @@ public class t4SceneCode : MonoBehaviour {
 		if (GUI.Button (new Rect((pubvar.myScreenW/2+5), 660, (pubvar.myScreenW/2)-5, 85), btnTexture)) {
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[0]];
 			AudioSource audio = GetComponent<AudioSource>();
-			audio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (audio == null) audio=(AudioSource)gameObject.AddComponent("AudioSource");
 			audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			audio.Play();
 		}
@@ -213,7 +214,7 @@ public class t4SceneCode : MonoBehaviour {
 		
 		soundFile=pubvar.mydic.fn[pubvar.myoptions[0]];
 		AudioSource audio = GetComponent<AudioSource>();
-		audio=(AudioSource)gameObject.AddComponent("AudioSource");
+		if (audio == null) audio=(AudioSource)gameObject.AddComponent("AudioSource");
 		audio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 		audio.Play();
 	}
@@ -297,8 +298,10 @@ public class t4SceneCode : MonoBehaviour {
 		//===this is to select 3 out of 9 
 		mych=0;
 		// Random.Range with ints excludes the upper bound, so the start is 1, 2 or 3. This skips
-		// between one and three of the first decoys, which gives a different trio each time.
+		// between one and three of the first decoys, which gives a different trio each time. A
+		// one-letter word has only three decoys, so its trio starts at 0.
 		asi=Random.Range(1,4);
+		if(fakestr[asi+2]==string.Empty) asi=0;
 
 		// Takes three consecutive decoys from the random start, for example start 2 takes slots 2,
 		// 3 and 4.
@@ -338,7 +341,7 @@ public class t4SceneCode : MonoBehaviour {
 			// Puts the altered word back in place of the longest word and keeps the other parts as
 			// stored in rntstr.
 			if(kkk==whichrnt){
-				nout=nout+inx+" ";
+				nout=nout+inx+(kkk<rntstr.Length-1?" ":"");
 			}
 			else
 				nout=nout+rntstr[kkk];

@@ -68,6 +68,7 @@ public class t5SceneCode : MonoBehaviour {
 			// While logged in, quitting is cancelled so the pause path can save progress online
 			// first.
 			Application.CancelQuit ();
+			HandlePause ();
 		}
 	}
 	
@@ -131,9 +132,8 @@ public class t5SceneCode : MonoBehaviour {
 		
 		if(GUI.Button (new Rect(25,170,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			// A new AudioSource is added on every press and is not removed here, so repeated
-			// presses stack sources.
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			// The object's AudioSource is reused; one is added only when there is none.
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile= pubvar.mydic.fn[pubvar.myoptions[1]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -154,7 +154,7 @@ public class t5SceneCode : MonoBehaviour {
 		
 		if(GUI.Button (new Rect(25,260,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[2]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -172,7 +172,7 @@ public class t5SceneCode : MonoBehaviour {
 		
 		if(GUI.Button (new Rect(25,350,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[3]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -190,7 +190,7 @@ public class t5SceneCode : MonoBehaviour {
 		
 		if(GUI.Button (new Rect(25,440,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[4]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -276,7 +276,7 @@ public class t5SceneCode : MonoBehaviour {
 		xxx.myCloseWin();
 		
 		// The four choices are played in order each time a new item is shown.
-		StartCoroutine(PlayMySound());
+		StartCoroutine("PlayMySound");
 		
 	}
 	
@@ -284,6 +284,7 @@ public class t5SceneCode : MonoBehaviour {
 	void modifyoxs(int tt, int x1, string y1) {
 		//oxs[0 or 1, tt]: 0 for O, 1 for X; tt = testnum
 		//myoptions[0] is the id of the word being tested
+		StopCoroutine("PlayMySound");	// the answer ends the choices of this item
 		int i = pubvar.xitem + xitembase;
 		
 		// An answer is right when the chosen slot holds the same word id as the target in slot 0.
@@ -315,7 +316,8 @@ public class t5SceneCode : MonoBehaviour {
 	} //end modifyox
 	
 	IEnumerator PlayMySound() {
-		AudioSource xaudio = GetComponent<AudioSource>();
+		yield return null;	// a frame first: the answer that started it destroys the last item's source
+		xaudio = GetComponent<AudioSource>();
 		for (int i = 1; i <= 4; i++) {
 			xaudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[i]];

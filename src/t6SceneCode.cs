@@ -68,6 +68,7 @@ public class t6SceneCode : MonoBehaviour
 		if (pubvar.LoginSuccessFlag == 1) {
 			// While logged in, quitting is cancelled so the pause handler can save progress first.
 			Application.CancelQuit ();
+			HandlePause ();
 		}
 	}
 	
@@ -130,8 +131,8 @@ public class t6SceneCode : MonoBehaviour
 		
 		if(GUI.Button (new Rect (25, 170, x, 85), btnTexture)) {
 			AudioSource optAudio = GetComponent<AudioSource>(); //assign the source object
-			// Each press adds a further AudioSource to the object.
-			optAudio = (AudioSource)gameObject.AddComponent("AudioSource");
+			// An AudioSource is added only when the object has none.
+			if (optAudio == null) optAudio = (AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile = pubvar.mydic.fn[pubvar.myoptions[1]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/" + soundFile);
 			optAudio.Play();
@@ -150,7 +151,7 @@ public class t6SceneCode : MonoBehaviour
 		
 		if (GUI.Button(new Rect(25,260,x,85),btnTexture)) {
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[2]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -168,7 +169,7 @@ public class t6SceneCode : MonoBehaviour
 		
 		if(GUI.Button (new Rect(25,350,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[3]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -186,7 +187,7 @@ public class t6SceneCode : MonoBehaviour
 		
 		if(GUI.Button (new Rect(25,440,x,85),btnTexture)){
 			AudioSource optAudio=GetComponent<AudioSource>(); //assign the source object
-			optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
+			if (optAudio == null) optAudio=(AudioSource)gameObject.AddComponent("AudioSource");
 			soundFile=pubvar.mydic.fn[pubvar.myoptions[4]];
 			optAudio.clip = (AudioClip)Resources.Load("voices/"+soundFile);
 			optAudio.Play();
@@ -260,7 +261,7 @@ public class t6SceneCode : MonoBehaviour
 		
 		xxx.myCloseWin();
 		// Plays the four choices in order each time a new item is shown.
-		StartCoroutine(PlayMySound());
+		StartCoroutine("PlayMySound");
 		
 	}
 
@@ -268,6 +269,7 @@ public class t6SceneCode : MonoBehaviour
 	void modifyoxs(int tt, int x1, string y1) {
 		//oxs[0 or 1, tt]: 0 for O, 1 for X; tt = testnum
 		//myoptions[0] is the id of the word being tested
+		StopCoroutine("PlayMySound");	// the answer ends the choices of this item
 		int i = pubvar.xitem + xitembase;
 		
 		// Right only when the chosen slot's word id equals the target id in slot 0.
@@ -301,7 +303,8 @@ public class t6SceneCode : MonoBehaviour
 	
 	IEnumerator PlayMySound() {
 		
-		AudioSource xaudio = GetComponent<AudioSource>();
+		yield return null;	// a frame first: the answer that started it destroys the last item's source
+		xaudio = GetComponent<AudioSource>();
 		
 		for(int i = 1; i<= 4; i++){
 			xaudio=(AudioSource)gameObject.AddComponent("AudioSource");

@@ -132,7 +132,8 @@ public class LearnTests
 
 		g.Click("toggle");
 		Assert.True(pubvar.mydic.DontWant[2]);
-		g.Click("button " + pubvar.StrTable[119]);
+		Assert.Contains("sound voices/cat", g.Click("button " + pubvar.StrTable[119]));
+		Assert.DoesNotContain("sound", g.Run("key F10"));
 		Assert.Contains("2 label cat\n", g.screen);
 		Assert.Contains("6 toggle [ ]", g.screen);
 		g.Click("button " + pubvar.StrTable[117]);
@@ -165,7 +166,9 @@ public class LearnTests
 		Assert.Equal(1, g.Saved(pubvar.fn1, 1)[1]);
 		Assert.Equal("3", VocabServer.online[permit + "@school.cn"]);
 		Assert.False(g.player.Ended);
+		g.Click("toggle");
 		g.Run("quit");
+		Assert.Equal(0, g.Saved(pubvar.fn1, 1)[1]);
 		Assert.False(g.player.Ended);
 		Assert.StartsWith("== LearnListen ==", g.screen);
 

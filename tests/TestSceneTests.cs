@@ -140,6 +140,10 @@ public class TestSceneTests
 		Assert.Equal(voices, played.Split('\n').Where(l => l.StartsWith("sound")).ToArray());
 		g.Answer(true);
 		Assert.Contains(Score(1, 0, 2, 8), g.screen);
+		g.Run("wait 0.1");
+		played = g.Answer(false) + g.Run("wait 2.5");
+		voices = Enumerable.Range(1, 4).Select(i => "sound voices/" + pubvar.mydic.fn[pubvar.myoptions[i]]).ToArray();
+		Assert.Equal(voices, played.Split('\n').Where(l => l.StartsWith("sound")).ToArray());
 		Assert.StartsWith("== t6Scene ==", g.Click("button " + pubvar.StrTable[41]));
 	}
 
@@ -150,7 +154,7 @@ public class TestSceneTests
 		g.LoggedIn(Game.NewPermit());
 		g.Tests(6);
 		Assert.Contains("1 label apple\n", g.screen);
-		Assert.Contains("sound voices/" + pubvar.mydic.fn[pubvar.myoptions[1]], g.screen);
+		Assert.Contains("sound voices/" + pubvar.mydic.fn[pubvar.myoptions[1]], g.Run("wait 0.02"));
 		g.Answer(false);
 		Assert.Contains(Score(0, 1, 2, 1), g.screen);
 		for (int i = 0; i < 4; i++) g.Answer(true);

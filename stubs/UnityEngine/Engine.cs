@@ -200,7 +200,24 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine(this, routine);
+			return Run(routine, null);
+		}
+
+		// The form by name, which StopCoroutine can stop.
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			return Run((IEnumerator)m.Invoke(this, null), methodName);
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
+		}
+
+		Coroutine Run(IEnumerator routine, string methodName)
+		{
+			Coroutine c = new Coroutine(this, routine, methodName);
 			Engine.coroutines.Add(c);
 			c.Step();
 			return c;
@@ -214,15 +231,17 @@ namespace UnityEngine
 	public class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
+		internal readonly string methodName;
 		readonly IEnumerator routine;
 		object waitingFor;
 		float resumeAt;
 		int steppedIn;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
 		{
 			this.owner = owner;
 			this.routine = routine;
+			this.methodName = methodName;
 		}
 
 		// Resumed once a frame at most, when what it yielded is over.
@@ -231,6 +250,7 @@ namespace UnityEngine
 			if (steppedIn == Engine.frame) return false;
 			if (waitingFor is WaitForSeconds) return Engine.time >= resumeAt;
 			if (waitingFor is WWW) return ((WWW)waitingFor).isDone;
+			if (waitingFor is Coroutine) return !Engine.coroutines.Contains((Coroutine)waitingFor);
 			return true;
 		}
 
@@ -467,8 +487,15 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		AudioClip playing;
 		float playingUntil = -1;
+
+		// Another clip stops the one playing.
+		public AudioClip clip
+		{
+			get { return playing; }
+			set { if (value != playing) playingUntil = -1; playing = value; }
+		}
 
 		public bool isPlaying
 		{
@@ -486,7 +513,16 @@ namespace UnityEngine
 	// Reads src/Resources/<path>.* as the build ships it: .txt as a TextAsset, .wav as an AudioClip.
 	public sealed class Resources
 	{
+		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+
+		// The same asset each time a path is loaded again.
 		public static Object Load(string path)
+		{
+			if (!loaded.ContainsKey(path)) loaded[path] = Read(path);
+			return loaded[path];
+		}
+
+		static Object Read(string path)
 		{
 			string dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path));
 			string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
