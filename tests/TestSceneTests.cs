@@ -128,6 +128,13 @@ public class TestSceneTests
 		Assert.Contains(Score(1, 1, 3, 1), g.screen);
 	}
 
+	// The sounds on these screens are the shown item's four voices, in turn, each once.
+	static void PlayedTheFourVoicesOnce(string screens)
+	{
+		string[] voices = Enumerable.Range(1, 4).Select(i => "sound voices/" + pubvar.mydic.fn[pubvar.myoptions[i]]).ToArray();
+		Assert.Equal(voices, screens.Split('\n').Where(l => l.StartsWith("sound")).ToArray());
+	}
+
 	[Fact]
 	public void Test5ShowsTheMeaningAndPlaysTheFourVoicesInTurn()
 	{
@@ -135,15 +142,11 @@ public class TestSceneTests
 		g.LoggedIn(Game.NewPermit());
 		string played = g.Tests(5, 6);
 		Assert.Contains("1 label 苹果\n", g.screen);
-		played += g.Run("wait 1.6");
-		string[] voices = Enumerable.Range(1, 4).Select(i => "sound voices/" + pubvar.mydic.fn[pubvar.myoptions[i]]).ToArray();
-		Assert.Equal(voices, played.Split('\n').Where(l => l.StartsWith("sound")).ToArray());
+		PlayedTheFourVoicesOnce(played + g.Run("wait 1.6"));
 		g.Answer(true);
 		Assert.Contains(Score(1, 0, 2, 8), g.screen);
 		g.Run("wait 0.1");
-		played = g.Answer(false) + g.Run("wait 2.5");
-		voices = Enumerable.Range(1, 4).Select(i => "sound voices/" + pubvar.mydic.fn[pubvar.myoptions[i]]).ToArray();
-		Assert.Equal(voices, played.Split('\n').Where(l => l.StartsWith("sound")).ToArray());
+		PlayedTheFourVoicesOnce(g.Answer(false) + g.Run("wait 2.5"));
 		Assert.StartsWith("== t6Scene ==", g.Click("button " + pubvar.StrTable[41]));
 	}
 
