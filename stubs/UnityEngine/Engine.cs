@@ -487,14 +487,14 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		AudioClip playing;
+		AudioClip assigned;
 		float playingUntil = -1;
 
 		// Another clip stops the one playing.
 		public AudioClip clip
 		{
-			get { return playing; }
-			set { if (value != playing) playingUntil = -1; playing = value; }
+			get { return assigned; }
+			set { if (value != assigned) playingUntil = -1; assigned = value; }
 		}
 
 		public bool isPlaying
