@@ -85,26 +85,7 @@ public partial class mainscenecode1 : MonoBehaviour {
 		GUI.DrawTexture(new Rect(((pubvar.myScreenW - 700)/ 2 +10), 220, pwdTexture.width, pwdTexture.height),pwdTexture);
 		pubvar.stringOfPwd = GUI.PasswordField (new Rect (((pubvar.myScreenW- 700)/ 2 + emailTexture.width +20), 220, (700 - emailTexture.width - 40), 50), pubvar.stringOfPwd, '*', 40,guiStyle2);
 
-		bool temp_bool;
-		if (tmpTogg==0)
-		{
-			temp_bool = false;
-		}
-		else
-		{
-			temp_bool = true;
-		}
-		
-		temp_bool = GUI.Toggle(new Rect(((pubvar.myScreenW - 700)/ 2 +emailTexture.width +20), 280, 70, 70),temp_bool,pubvar.StrTable[141],testGUIskin.customStyles[0]);
-
-		if (temp_bool)
-		{
-			tmpTogg = 1;
-		}
-		else
-		{
-			tmpTogg = 0;
-		}
+		tmpTogg = GUI.Toggle(new Rect(((pubvar.myScreenW - 700)/ 2 +emailTexture.width +20), 280, 70, 70),tmpTogg!=0,pubvar.StrTable[141],testGUIskin.customStyles[0]) ? 1 : 0;
 
 		guiStyle.fontSize = 28;
 		guiStyle.wordWrap = true;

@@ -133,17 +133,17 @@ public class pubvar : MonoBehaviour {
 			numDays = nDa1;
 		}
 	}
-    public static dicwords mydic = new dicwords( new int[int.Parse( myint.ToString() ) ], 
-		                                      new int[int.Parse( myint.ToString() ) ],
-		                                      new string[int.Parse( myint.ToString() ) ],
-					                          new string[int.Parse( myint.ToString() ) ],
-					                          new string[int.Parse( myint.ToString() ) ],
-					                          new string[int.Parse( myint.ToString() ) ],
-					                          new string[int.Parse( myint.ToString() ) ],
-					                          new bool  [int.Parse( myint.ToString() ) ],
-					                          new int   [int.Parse( myint.ToString() ) ],
-					                          new bool  [int.Parse( myint.ToString() ) ],
-					                          new int   [int.Parse( myint.ToString() ) ]  );
+    public static dicwords mydic = new dicwords( new int[myint], 
+		                                      new int[myint],
+		                                      new string[myint],
+					                          new string[myint],
+					                          new string[myint],
+					                          new string[myint],
+					                          new string[myint],
+					                          new bool  [myint],
+					                          new int   [myint],
+					                          new bool  [myint],
+					                          new int   [myint]  );
 
 	public struct pickeditems{
 		public int[]  tx;
@@ -424,7 +424,7 @@ public class pubvar : MonoBehaviour {
 		var xday = int.Parse(myServerDate.Substring(6, 2));
 		var yy = new DateTime(xyear, xmonth, xday);
 		var xi = yy - xx;
-		xtoday = int.Parse(xi.Days.ToString());
+		xtoday = xi.Days;
 
 		numToday = xtoday;
 		return xtoday;
@@ -506,7 +506,7 @@ public class pubvar : MonoBehaviour {
 	{
 		float xcoef = 2;
 		if(xlen>=12)  xcoef = 1;
-		else if(xlen > 6) xcoef = (float)(1.0f+(xlen-6)*.1f); 
+		else if(xlen > 6) xcoef = 1.0f+(xlen-6)*.1f; 
 		else if(xlen <= 6)  xcoef = 2;
 		if(p1<=0) {return 1;}
 		if(p1==1) {return (Convert.ToInt32(4*xcoef));}

@@ -265,8 +265,7 @@ public class t4SceneCode : MonoBehaviour {
 		int indCount=inx.Length;
 		mych=0;
 		for (int ind = 0; ind<indCount; ind++){
-			char aaa=inx[ind];
-			asi =(int)aaa;
+			asi =inx[ind];
 			//a-z to replace
 			if(asi>=97 && asi<=122){
 				fakestr[mych++]=inx.Substring(0,ind)+faketable[asi-97,1]+inx.Substring(ind+1,indCount-ind-1);
