@@ -224,10 +224,10 @@ public class LearnMain : MonoBehaviour
 	// ===============================
 	// 计算此词下次复习日期
 	// ===============================
-	public int	CalDays(int inp1, int inp2, int inp3)
+	public int	CalDays(int xlen, int xitem, int testnum)
 	{
 		int		xxi, xxj;
-		bool	x1		= true;
+		bool	xRight		= true;
 		
 		xxj = pubvar.myoptions[0];
 		if (pubvar.mydic.numO[xxj] == -1)
@@ -236,21 +236,21 @@ public class LearnMain : MonoBehaviour
 			pubvar.mydic.numO[xxj] = 0;
 		}
 		
-		for (xxi = 1; xxi <= inp3; xxi++)
+		for (xxi = 1; xxi <= testnum; xxi++)
 		{
 			if (pubvar.toggleTxt[xxi])
 			{
 				// Answers are stored in blocks of 300 per test; test 2 item 5 is index 305.
-				if (!pubvar.mypick.rightwrong[(xxi-1)*300+inp2])
+				if (!pubvar.mypick.rightwrong[(xxi-1)*300+xitem])
 				{
-					x1	= false;
+					xRight	= false;
 				}
 			}
 		}
 		
-		if	(x1)
+		if	(xRight)
 		{
-			return	xxx.myfunction((pubvar.mydic.numO[xxj]+1), inp1);
+			return	xxx.CalReviewDays((pubvar.mydic.numO[xxj]+1), xlen);
 		}
 		return	1;
 	}

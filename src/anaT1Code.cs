@@ -139,7 +139,7 @@ public class anaT1Code : MonoBehaviour {
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		if (GUI.Button(new Rect (5, 500, (pubvar.myScreenW/2-5),120),xy1, guiStyle2)) {
-			bool flag = false;
+			bool xhit = false;
 			if (toggleErrOnly) {
 				// Search backwards for the nearest wrong answer. xitem is set one past it so that
 				// the decrement below lands on it. For example, with xitem 5 and item 3 wrong:
@@ -147,13 +147,13 @@ public class anaT1Code : MonoBehaviour {
 				for (int i= pubvar.xitem-1; i >=1; i--) {
 					if (!pubvar.mypick.rightwrong[i+xitembase]) {  // [k] refer to 40 (or 10) number, while i refers when next to be tested
 						pubvar.xitem = i+1;
-						flag = true;
+						xhit = true;
 						break;
 					}
 				}
 				// If no earlier wrong answer exists, this +1 cancels the decrement below, so the
 				// position stays the same.
-				if (!flag) {
+				if (!xhit) {
 					pubvar.xitem +=1; // skip to next when not found wrong answer
 				}
 			}
@@ -167,20 +167,20 @@ public class anaT1Code : MonoBehaviour {
 		if (pubvar.xitem < pubvar.numWdLearn) {xy1 = pubvar.StrTable[54];}
 		else {xy1 = pubvar.StrTable[55];}
 		if (GUI.Button(new Rect (pubvar.myScreenW/2+5, 500, (pubvar.myScreenW/2-5),120), xy1, guiStyle2)) {
-			bool flag = false;
+			bool xhit = false;
 			if (toggleErrOnly) {
 				// This mirrors the backward search. xitem is set one before the wrong answer, so
 				// that the increment below lands on it.
 				for (int i = pubvar.xitem+1; i <= pubvar.numWdLearn; i++) {
 					if (!pubvar.mypick.rightwrong[i+xitembase]) {
 						pubvar.xitem = i-1;
-						flag = true;
+						xhit = true;
 						break;
 					}
 				}
 				// If no later wrong answer exists, this -1 cancels the increment below, so the
 				// position stays the same.
-				if (!flag) {
+				if (!xhit) {
 					pubvar.xitem -=1; // go back 1 when not 
 				}
 			}

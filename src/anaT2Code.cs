@@ -157,18 +157,18 @@ public class anaT2Code : MonoBehaviour {
 		guiStyle2.fontSize = 32;
 		guiStyle2.alignment = TextAnchor.MiddleCenter;
 		if (GUI.Button(new Rect (5, 595, (pubvar.myScreenW/2-5), 75), xy1, guiStyle2)) {
-			bool flag = false;
+			bool xhit = false;
 			if (toggleErrOnly) {
 				// Same backward search for wrong answers as the first section, offset by
 				// xitembase. The +1 and -1 adjustments cancel out when nothing is found.
 				for (int i= pubvar.xitem-1; i >=1; i--) {
 					if (!pubvar.mypick.rightwrong[i+xitembase]) {  // [k] refer to 40 (or 10) number, while i refers when next to be tested
 						pubvar.xitem = i+1;
-						flag = true;
+						xhit = true;
 						break;
 					}
 				}
-				if (!flag) {
+				if (!xhit) {
 					pubvar.xitem +=1; // skip to next when not found wrong answer
 				}
 			}
@@ -181,17 +181,17 @@ public class anaT2Code : MonoBehaviour {
 		if (pubvar.xitem < pubvar.numWdLearn) {xy1 = pubvar.StrTable[54];}
 		else {xy1 = pubvar.StrTable[55];}
 		if (GUI.Button(new Rect (pubvar.myScreenW/2+5, 595, (pubvar.myScreenW/2-5), 75), xy1, guiStyle2)) {
-			bool flag = false;
+			bool xhit = false;
 			if (toggleErrOnly) {
 				// Same forward search. If no wrong answer follows, the position stays where it is.
 				for (int i = pubvar.xitem+1; i <= pubvar.numWdLearn; i++) {
 					if (!pubvar.mypick.rightwrong[i+xitembase]) {
 						pubvar.xitem = i-1;
-						flag = true;
+						xhit = true;
 						break;
 					}
 				}
-				if (!flag) {
+				if (!xhit) {
 					pubvar.xitem -=1; // go back 1 when not 
 				}
 			}

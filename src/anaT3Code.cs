@@ -87,7 +87,7 @@ public class anaT3Code : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
 		// Applied before any drawing so every rectangle below, laid out in fixed pixels, scales
 		// with the screen.
@@ -113,7 +113,7 @@ public class anaT3Code : MonoBehaviour {
 		
 		if (GUI.Button(new Rect(pubvar.myScreenW/2+5, 675, pubvar.myScreenW/2-5, 75),btnTexture, guiStyle2))
 		{
-			soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[firstWd]];
+			soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]];
 			AudioSource audio1 = GetComponent<AudioSource>();
 			if (audio1 == null)
 				audio1 = (AudioSource) gameObject.AddComponent("AudioSource");
@@ -144,7 +144,7 @@ public class anaT3Code : MonoBehaviour {
 		GUI.Label (new Rect(0, 410, 20, 75), "4", guiStyle);
 		GUI.Button(new Rect(25, 410, pubvar.myScreenW-25, 75), pubvar.xoopt4, guiStyle3);
 		
-		pubvar.rightAndwrong (25, 490, testnum, firstWd, guiStyle);
+		pubvar.rightAndwrong (25, 490, testnum, xxitem, guiStyle);
 
 
 		guiStyle2 = GUI.skin.button;
@@ -191,7 +191,7 @@ public class anaT3Code : MonoBehaviour {
 			xy1 = pubvar.StrTable[55];
 		if(GUI.Button(new Rect(pubvar.myScreenW/2+5, 595, pubvar.myScreenW/2-5, 75), xy1, guiStyle2))
 		{
-			bool x1=false;
+			bool xhit=false;
 			if(toggleErrOnly)
 			{
 				// Mirror of the back search: land one before the next wrong item, so the increment
@@ -201,11 +201,11 @@ public class anaT3Code : MonoBehaviour {
 					if(pubvar.mypick.rightwrong[i+xitembase]==false)
 					{
 						pubvar.xitem=i-1;
-						x1 = true;
+						xhit = true;
 						break;
 					}
 				}
-				if(!x1)
+				if(!xhit)
 					pubvar.xitem--;
 			}
 			
@@ -224,15 +224,15 @@ public class anaT3Code : MonoBehaviour {
 
 	void X3test()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
-		pubvar.xtarget = pubvar.mydic.engword[pubvar.mypick.pwid[firstWd]];
-		pubvar.xoopt1 = pubvar.mypick.myopt1[firstWd];
-		pubvar.xoopt2 =  pubvar.mypick.myopt2[firstWd];
-		pubvar.xoopt3 =  pubvar.mypick.myopt3[firstWd];
-		pubvar.xoopt4 =  pubvar.mypick.myopt4[firstWd];
+		pubvar.xtarget = pubvar.mydic.engword[pubvar.mypick.pwid[xxitem]];
+		pubvar.xoopt1 = pubvar.mypick.myopt1[xxitem];
+		pubvar.xoopt2 =  pubvar.mypick.myopt2[xxitem];
+		pubvar.xoopt3 =  pubvar.mypick.myopt3[xxitem];
+		pubvar.xoopt4 =  pubvar.mypick.myopt4[xxitem];
 
-		soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[firstWd]];
+		soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]];
 		AudioSource audio1 = GetComponent<AudioSource>();
 		if (audio1 == null)
 			audio1 = (AudioSource) gameObject.AddComponent("AudioSource");

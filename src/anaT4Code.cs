@@ -83,7 +83,7 @@ public class anaT4Code : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
 		// Scaling must come before drawing so the fixed layout fits the screen.
 		GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
@@ -108,7 +108,7 @@ public class anaT4Code : MonoBehaviour {
 		
 		if (GUI.Button(new Rect(pubvar.myScreenW/2+5, 675, pubvar.myScreenW/2-5, 75),btnTexture, guiStyle2))
 		{
-			soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[firstWd]];
+			soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]];
 			AudioSource audio1 = GetComponent<AudioSource>();
 			if (audio1 == null)
 				audio1 = (AudioSource) gameObject.AddComponent("AudioSource");
@@ -137,7 +137,7 @@ public class anaT4Code : MonoBehaviour {
 		GUI.Label (new Rect(0, 410, 20, 75), "4", guiStyle);
 		GUI.Button(new Rect(25, 410, pubvar.myScreenW-25, 75), pubvar.xoopt4, guiStyle3);
 		
-		pubvar.rightAndwrong (25, 490, testnum, firstWd, guiStyle);
+		pubvar.rightAndwrong (25, 490, testnum, xxitem, guiStyle);
 		
 		
 		guiStyle2 = GUI.skin.button;
@@ -185,7 +185,7 @@ public class anaT4Code : MonoBehaviour {
 
 		if(GUI.Button(new Rect(pubvar.myScreenW/2+5, 595, pubvar.myScreenW/2-5, 75), xy1, guiStyle2))
 		{
-			bool x1=false;
+			bool xhit=false;
 			if(toggleErrOnly)
 			{
 				// Land one before the next wrong item; if none is found, xitem stays where it is
@@ -195,11 +195,11 @@ public class anaT4Code : MonoBehaviour {
 					if(pubvar.mypick.rightwrong[i+xitembase]==false)
 					{
 						pubvar.xitem=i-1;
-						x1 = true;
+						xhit = true;
 						break;
 					}
 				}
-				if(!x1)
+				if(!xhit)
 					pubvar.xitem--;
 			}
 			
@@ -217,15 +217,15 @@ public class anaT4Code : MonoBehaviour {
 
 	void X4test()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
-		pubvar.xtarget = pubvar.mydic.engword[pubvar.mypick.pwid[firstWd]];
-		pubvar.xoopt1 = pubvar.mypick.myopt1[firstWd];
-		pubvar.xoopt2 =  pubvar.mypick.myopt2[firstWd];
-		pubvar.xoopt3 =  pubvar.mypick.myopt3[firstWd];
-		pubvar.xoopt4 =  pubvar.mypick.myopt4[firstWd];
+		pubvar.xtarget = pubvar.mydic.engword[pubvar.mypick.pwid[xxitem]];
+		pubvar.xoopt1 = pubvar.mypick.myopt1[xxitem];
+		pubvar.xoopt2 =  pubvar.mypick.myopt2[xxitem];
+		pubvar.xoopt3 =  pubvar.mypick.myopt3[xxitem];
+		pubvar.xoopt4 =  pubvar.mypick.myopt4[xxitem];
 
-		soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[firstWd]];
+		soundFile =  pubvar.mydic.fn[pubvar.mypick.pwid[xxitem]];
 		AudioSource audio1 = GetComponent<AudioSource>();
 		if (audio1 == null)
 			audio1 = (AudioSource) gameObject.AddComponent("AudioSource");

@@ -79,7 +79,7 @@ public class anaT5Code : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
 		GUIUtility.ScaleAroundPivot(pubvar.scale, pubvar.pivotPoint);
 
@@ -142,7 +142,7 @@ public class anaT5Code : MonoBehaviour {
 			audio1.Play();
 		}
 		
-		pubvar.rightAndwrong (25, 490, testnum, firstWd, guiStyle);
+		pubvar.rightAndwrong (25, 490, testnum, xxitem, guiStyle);
 		
 		guiStyle2 = GUI.skin.button;
 		guiStyle2.fontSize = 32;
@@ -189,7 +189,7 @@ public class anaT5Code : MonoBehaviour {
 
 		if(GUI.Button(new Rect(pubvar.myScreenW/2+5, 595, pubvar.myScreenW/2-5, 75), xy1, guiStyle2))
 		{
-			bool x1=false;
+			bool xhit=false;
 			Destroy (audio1);
 			if(toggleErrOnly)
 			{
@@ -200,11 +200,11 @@ public class anaT5Code : MonoBehaviour {
 					if(pubvar.mypick.rightwrong[i+xitembase]==false)
 					{
 						pubvar.xitem=i-1;
-						x1 = true;
+						xhit = true;
 						break;
 					}
 				}
-				if(!x1)
+				if(!xhit)
 					pubvar.xitem--;
 			}
 			
@@ -225,13 +225,13 @@ public class anaT5Code : MonoBehaviour {
 	/// </summary>
 	void X5test()
 	{
-		int firstWd = pubvar.xitem + xitembase;
+		int xxitem = pubvar.xitem + xitembase;
 
-		pubvar.xtarget = pubvar.mydic.chnword[pubvar.mypick.pwid[firstWd]];
-		pubvar.xoopt1 = pubvar.mypick.myopt1[firstWd];
-		pubvar.xoopt2 = pubvar.mypick.myopt2[firstWd];
-		pubvar.xoopt3 = pubvar.mypick.myopt3[firstWd];
-		pubvar.xoopt4 = pubvar.mypick.myopt4[firstWd];
+		pubvar.xtarget = pubvar.mydic.chnword[pubvar.mypick.pwid[xxitem]];
+		pubvar.xoopt1 = pubvar.mypick.myopt1[xxitem];
+		pubvar.xoopt2 = pubvar.mypick.myopt2[xxitem];
+		pubvar.xoopt3 = pubvar.mypick.myopt3[xxitem];
+		pubvar.xoopt4 = pubvar.mypick.myopt4[xxitem];
 	}
 
 	void saveBeforeLogout()

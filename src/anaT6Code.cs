@@ -130,7 +130,7 @@ public class anaT6Code : MonoBehaviour
 		 if (pubvar.xitem>1) xy1=pubvar.StrTable[52]; else xy1=pubvar.StrTable[53];
        if (GUI.Button(new Rect(5,595,pubvar.myScreenW/2-5,75), xy1,guiStyle2))
        {
-				bool myFound = false;
+				bool xhit = false;
 				// The AudioSource is removed before moving; OnGUI adds a new one on the next pass
 				// if none is found.
 				Destroy(xaudio);
@@ -141,13 +141,13 @@ public class anaT6Code : MonoBehaviour
 					for (int p1 = pubvar.xitem-1; p1>=1;p1--) {
 						if (pubvar.mypick.rightwrong[p1+xitembase] == false) {
 							pubvar.xitem=p1+1;
-							myFound=true;
+							xhit=true;
 							break;
 						}
 					}
 					// Nothing earlier is wrong, so xitem is bumped up to cancel the decrement
 					// below and the screen stays on the current item.
-					if (myFound==false) pubvar.xitem++;
+					if (xhit==false) pubvar.xitem++;
 				}
 				if ( pubvar.xitem>1)  {
 						pubvar.xitem--;
@@ -159,7 +159,7 @@ public class anaT6Code : MonoBehaviour
 		 if (pubvar.xitem<pubvar.numWdLearn) xy1=pubvar.StrTable[54]; else xy1=pubvar.StrTable[55];
        if (GUI.Button(new Rect(pubvar.myScreenW/2+5,595,pubvar.myScreenW/2-5,75), xy1,guiStyle2))
        {
-				bool myFound=false;
+				bool xhit=false;
 				Destroy(xaudio);
 				if (toggleErrOnly==true) {
 					// Mirror of the backward search: xitem is set to p1-1 so the increment below
@@ -168,11 +168,11 @@ public class anaT6Code : MonoBehaviour
 					for (int p1 = pubvar.xitem+1; p1<=pubvar.numWdLearn;p1++) {
 						if (pubvar.mypick.rightwrong[p1+xitembase] == false) {
 							pubvar.xitem=p1-1;
-							myFound=true;
+							xhit=true;
 							break;
 						}
 					}
-					if (myFound==false) pubvar.xitem--;
+					if (xhit==false) pubvar.xitem--;
 				}
 				if ( pubvar.xitem < pubvar.numWdLearn)  {
 						pubvar.xitem++;

@@ -491,7 +491,7 @@ public class pubvar : MonoBehaviour {
 			}
 			if(xRight)    // 本次開機通過的話
 			{
-				int daynum=myfunction( ( mydic.numO[j] +=1 ) , 
+				int daynum=CalReviewDays( ( mydic.numO[j] +=1 ) , 
 				                      mydic.engword[j].Length );  // 再學的次數+1
 				mydic.numDays[j] = numToday + daynum;
 			}
@@ -502,17 +502,17 @@ public class pubvar : MonoBehaviour {
 		}
 	}
 
-	public int myfunction(int p1,int xlen)
+	public int CalReviewDays(int numO,int xlen)
 	{
 		float xcoef = 2;
 		if(xlen>=12)  xcoef = 1;
 		else if(xlen > 6) xcoef = 1.0f+(xlen-6)*.1f; 
 		else if(xlen <= 6)  xcoef = 2;
-		if(p1<=0) {return 1;}
-		if(p1==1) {return (Convert.ToInt32(4*xcoef));}
+		if(numO<=0) {return 1;}
+		if(numO==1) {return (Convert.ToInt32(4*xcoef));}
 		// fibonacci
-		return Convert.ToInt32(( myfunction(p1-2,xlen) 
-		                        + myfunction(p1-1,xlen) ) * xcoef);
+		return Convert.ToInt32(( CalReviewDays(numO-2,xlen) 
+		                        + CalReviewDays(numO-1,xlen) ) * xcoef);
 	}
 
 	public  IEnumerator LoginOnline(string tmp){
