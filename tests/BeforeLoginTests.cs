@@ -1,4 +1,4 @@
-// Jobs 1 to 5 of shared/JOBS.md: what runs before the login.
+// What runs before the login: start, login, registration, web links and credits.
 using System.Linq;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Jobs 6, 7, 8 and 20 of shared/JOBS.md, and job 5 while logged in: behind the login.
+// Behind the login: the learning menu, spelling and listening, pause and quit, and leaving through the credits while logged in.
 using System.IO;
 using System.Linq;
 using Xunit;

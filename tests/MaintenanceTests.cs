@@ -1,4 +1,4 @@
-// Jobs 18, 19 and 21 of shared/JOBS.md: backup, reset and touch; and the options GenItems draws.
+// Behind the login: backup, reset and scheduling, touch; and the options GenItems draws.
 using System.IO;
 using System.Linq;
 using Xunit;

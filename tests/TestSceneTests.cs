@@ -1,4 +1,4 @@
-// Jobs 9 to 17 of shared/JOBS.md: the tests, the final score and the answers, behind the login.
+// Behind the login: the six tests, the final score and the answers.
 using System;
 using System.IO;
 using System.Linq;
